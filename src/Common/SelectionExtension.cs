@@ -8,6 +8,8 @@ using Autodesk.Revit.UI.Selection;
 
 namespace Welvidor.RevitAPI.Common
 {
+	using Element = Autodesk.Revit.DB.Element;
+
 	/// <summary>
 	/// Description of SelectionExtension.
 	/// </summary>

@@ -6,10 +6,11 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.Attributes;
 
 namespace Welvidor.RevitAPI.Element
 {
+    using Element = Autodesk.Revit.DB.Element;
+
     /// <summary>
     /// This class is for finding Revit Element (retrieving iterator) search by Element name and Element Type.
     /// Revit API Helper methods for Finding & iterating Elements In A Revit Document.
@@ -259,6 +260,21 @@ namespace Welvidor.RevitAPI.Element
             // The int is wrapped as an ElementId and passed to the ElementId overload, so its
             // rules for missing or mismatched elements apply.
             return FetchElement<T>(document, new ElementId(id));
+        }
+
+        /// <summary>
+        /// Extension method for Document, to fetch element object,
+        /// based on the Generic Type and Element ID provided.
+        /// </summary>
+        /// <typeparam name="T">Revit Element Tyoe</typeparam>
+        /// <param name="document">Revit Document</param>
+        /// <param name="id">Element Id</param>
+        /// <returns>Revit Element object to the type specified, or null when the id is absent
+        /// or the element is not a T</returns>
+        public static T FetchElement<T>(this Document document, ElementId id)
+          where T : Element
+        {
+            return document.GetElement(id) as T;
         }
         #endregion
 

@@ -5,8 +5,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.Attributes;
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Creation;
 
 using System.Collections.Generic;

@@ -4,6 +4,8 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 
 namespace Welvidor.RevitAPI.ExtStorage
 {
+	using Element = Autodesk.Revit.DB.Element;
+
 	/// <summary>
 	/// Entity wraper that supports tracking changes of data
 	/// </summary>
