@@ -158,7 +158,8 @@ namespace Autodesk.Revit.DB
     {
         Undefined,
         SupplyAir,
-        ReturnAir
+        ReturnAir,
+        SupplyHydronic
     }
 
     public enum BuiltInParameter
