@@ -266,7 +266,7 @@ namespace Welvidor.RevitAPI.Element
         /// Extension method for Document, to fetch element object,
         /// based on the Generic Type and Element ID provided.
         /// </summary>
-        /// <typeparam name="T">Revit Element Tyoe</typeparam>
+        /// <typeparam name="T">Revit Element Type</typeparam>
         /// <param name="document">Revit Document</param>
         /// <param name="id">Element Id</param>
         /// <returns>Revit Element object to the type specified, or null when the id is absent
