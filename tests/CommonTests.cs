@@ -54,7 +54,7 @@ namespace RevitApiHelpers.Tests
         }
 
         [Fact]
-        public void DrawCircleDrawsInTheActiveView()
+        public void DrawCircleDrawsInTheMarkersView()
         {
             Document doc = new Document();
             View plan = new View(doc, ViewType.FloorPlan);
@@ -67,7 +67,7 @@ namespace RevitApiHelpers.Tests
             Assert.Equal(1, arc.Radius, 10);
             Assert.Equal(1, arc.Center.X);
             Assert.Equal(2, arc.Center.Y);
-            Assert.Equal(plan.Id, circle.OwnerViewId);
+            Assert.Equal(section.Id, circle.OwnerViewId);
             Assert.Same(circle, doc.GetElement(circle.Id));
             Assert.Null(new PointMarker(new View(doc, ViewType.ThreeD)).DrawCirle(new XYZ(1, 2, 0), 304.8, true));
         }

@@ -31,10 +31,9 @@ namespace Welvidor.RevitAPI.Common
 					// transaction, because NewDetailCurve changes the document.
 					if (createTransaction) t.Start();
 					var r = UnitUtils.ConvertToInternalUnits(radius_mm, DisplayUnitType.DUT_MILLIMETERS);
-					// The arc lies in the plane of the document's active view and is drawn there,
-					// not in the view passed to the constructor.
-					var c = Arc.Create(point, r, 0, Math.PI * 2, doc.ActiveView.RightDirection, doc.ActiveView.UpDirection);
-					var dc = doc.Create.NewDetailCurve(doc.ActiveView, c);
+					// The arc lies in the plane of the view passed to the constructor and is drawn there.
+					var c = Arc.Create(point, r, 0, Math.PI * 2, view.RightDirection, view.UpDirection);
+					var dc = doc.Create.NewDetailCurve(view, c);
 					if (createTransaction) t.Commit();
 					return dc;
 				}
