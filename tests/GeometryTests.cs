@@ -53,7 +53,7 @@ namespace RevitApiHelpers.Tests
         }
 
         [Fact]
-        public void CreateOutlineOrdersTheCornersAndRejectsMixedDirections()
+        public void CreateOutlineOrdersTheCornersPerAxis()
         {
             Outline up = GeometryUtils.CreateOutline(Origin, new XYZ(0, 0, 1), 304.8);
             Outline down = GeometryUtils.CreateOutline(Origin, new XYZ(0, 0, -1), 304.8);
@@ -62,7 +62,9 @@ namespace RevitApiHelpers.Tests
             AssertPoint(0, 0, 1, up.MaximumPoint);
             AssertPoint(0, 0, -1, down.MinimumPoint);
             AssertPoint(0, 0, 0, down.MaximumPoint);
-            Assert.Null(GeometryUtils.CreateOutline(Origin, new XYZ(1, -1, 0), 304.8));
+            Outline mixed = GeometryUtils.CreateOutline(Origin, new XYZ(1, -1, 0), 304.8);
+            AssertPoint(0, -1, 0, mixed.MinimumPoint);
+            AssertPoint(1, 0, 0, mixed.MaximumPoint);
         }
 
         [Fact]

@@ -91,9 +91,10 @@ namespace Welvidor.RevitAPI.Geometry
 			var outline = new Outline(point, maxPoint);
 			if (outline == null || outline.IsEmpty)
 			{
-				// Corners swapped for directions with negative components, where point is not the
-				// minimum corner.
-				outline = new Outline(maxPoint, point);
+				// Per-axis minimum and maximum for directions with negative components, where point is
+				// not the minimum corner.
+				outline = new Outline(new XYZ(Math.Min(point.X, maxPoint.X), Math.Min(point.Y, maxPoint.Y), Math.Min(point.Z, maxPoint.Z)),
+					new XYZ(Math.Max(point.X, maxPoint.X), Math.Max(point.Y, maxPoint.Y), Math.Max(point.Z, maxPoint.Z)));
 			}
 
 			if (outline == null || outline.IsEmpty)
