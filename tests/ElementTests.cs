@@ -176,22 +176,22 @@ namespace RevitApiHelpers.Tests
         public void ElementInstancesInSearchCircle()
         {
             Document doc = new Document();
-            doc.ActiveView = new View(doc, ViewType.FloorPlan);
             XYZ up = new XYZ(0, 0, 1);
             HostObject low = new HostObject(doc).In(OST_Walls).Box(-1, -1, 0, 1, 1, 1);
             HostObject high = new HostObject(doc).In(OST_Walls).Box(0, 0, 5, 1, 1, 6);
             Element door = new Element(doc).In(OST_Doors).Box(-1, -1, 0, 1, 1, 1);
-            HostObject near = new HostObject(doc).In(OST_Walls).Box(2, 2, 0, 3, 3, 1);
+            new HostObject(doc).In(OST_Walls).Box(2, 2, 0, 3, 3, 1);
             new HostObject(doc).In(OST_Walls).Box(20, 20, 0, 21, 21, 1);
 
             // One category: candidates whose box meets the search axis, then the cylinder.
             Assert.Equal(new Element[] { low, high }, doc.ElementInstancesInSearchCircle(Origin, 1000, up, 3000, OST_Walls));
             Assert.Equal(new[] { door }, doc.ElementInstancesInSearchCircle(Origin, 1000, up, 3000, OST_Doors));
-            // A category list: the second pass takes what meets the cylinder in the active view.
-            Assert.Equal(new[] { low, high, door, near },
+            new DirectShape(doc).In(OST_Walls).Box(-1, -1, 0, 1, 1, 1);
+            // A category list: the same candidates, then the cylinder, with no active view needed.
+            Assert.Equal(new[] { low, high, door },
                 doc.ElementInstancesInSearchCircle(Origin, 1000, up, 3000, new List<BuiltInCategory> { OST_Walls, OST_Doors }));
-            // A direction of mixed signs gives no search box.
-            Assert.Empty(doc.ElementInstancesInSearchCircle(Origin, 1000, new XYZ(1, -1, 0), 3000, OST_Walls));
+            // A direction of mixed signs still gives a search box.
+            Assert.Equal(new Element[] { low }, doc.ElementInstancesInSearchCircle(Origin, 1000, new XYZ(1, -1, 0), 3000, OST_Walls));
 
             Assert.Throws<ArgumentException>(() => doc.ElementInstancesInSearchCircle(Origin, 0.2, up, 3000, OST_Walls));
             Assert.Throws<ArgumentException>(() => doc.ElementInstancesInSearchCircle(Origin, 1000, up, 0, new List<BuiltInCategory> { OST_Walls }));

@@ -428,7 +428,7 @@ namespace Welvidor.RevitAPI.Element
             bbElems = document.ElementInstancesIntersecting(outline, category, allowDirectShapes);
 
             // Minimize elements for solids searching 1/1
-            if (bbElems.Count <= 1) return bbElems;
+            if (bbElems.Count == 0) return bbElems;
             // The bounding-box hits become the id set for the second collector, so the costly
             // solid intersection runs only on those candidates.
             List<ElementId> ElementIdList = bbElems.Select(elem => elem.Id).ToList();
@@ -516,7 +516,7 @@ namespace Welvidor.RevitAPI.Element
             bbElems = document.ElementInstancesIntersecting(outline, categories, allowDirectShapes);
 
             // Minimize elements for solids searching 1/1
-            if (bbElems.Count <= 1) return bbElems;
+            if (bbElems.Count == 0) return bbElems;
             List<ElementId> ElementIdList = bbElems.Select(elem => elem.Id).ToList();
 
             // Solid not defined
@@ -537,10 +537,8 @@ namespace Welvidor.RevitAPI.Element
             // least one category.
             LogicalOrFilter orCategoryFilter = new LogicalOrFilter(f);
             LogicalAndFilter solidAndCategoryFilter = new LogicalAndFilter(orCategoryFilter, new ElementIntersectsSolidFilter(cylinderVolume));
-            // This second pass collects from the active view rather than from the bounding-box
-            // candidates, so document.ActiveView must be non-null and results are limited to
-            // elements visible there.
-            FilteredElementCollector filter = new FilteredElementCollector(document, document.ActiveView.Id);
+            // This second pass collects from the bounding-box candidates only.
+            FilteredElementCollector filter = new FilteredElementCollector(document, ElementIdList);
 
             // Result
             filter.WhereElementIsNotElementType();
