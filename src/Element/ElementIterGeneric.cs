@@ -217,8 +217,8 @@ namespace Welvidor.RevitAPI.Element
           BuiltInCategory category, string familyName)
           where T : FamilySymbol
         {
-            // The filter uses FamilySymbol rather than T, so a subclass T narrower than the
-            // elements found makes the cast below throw InvalidCastException.
+            // The filter uses FamilySymbol rather than T, so symbols of another class are skipped
+            // below.
             ElementClassFilter classFilter = new ElementClassFilter(typeof(FamilySymbol));
 
             FilteredElementCollector _collection = new FilteredElementCollector(document);
@@ -233,11 +233,11 @@ namespace Welvidor.RevitAPI.Element
 
             foreach (Element e in _collectionList)
             {
-                T t = (T)e;
+                T t = e as T;
 
                 // The match is on the owning family's name, not the symbol's own name; every
                 // symbol of that family in the category is returned.
-                if (t.Family.Name.Equals(familyName, StringComparison.OrdinalIgnoreCase))
+                if (t != null && t.Family.Name.Equals(familyName, StringComparison.OrdinalIgnoreCase))
                 {
                     _newList.Add(t);
                 }
