@@ -93,8 +93,8 @@ namespace Welvidor.RevitAPI.Geometry
 			{
 				// Per-axis minimum and maximum for directions with negative components, where point is
 				// not the minimum corner.
-				outline = new Outline(new XYZ(Math.Min(point.X, maxPoint.X), Math.Min(point.Y, maxPoint.Y), Math.Min(point.Z, maxPoint.Z)),
-					new XYZ(Math.Max(point.X, maxPoint.X), Math.Max(point.Y, maxPoint.Y), Math.Max(point.Z, maxPoint.Z)));
+				var box = new BoundingBox(point, maxPoint);
+				outline = new Outline(new XYZ(box.MinX, box.MinY, box.MinZ), new XYZ(box.MaxX, box.MaxY, box.MaxZ));
 			}
 
 			if (outline == null || outline.IsEmpty)
