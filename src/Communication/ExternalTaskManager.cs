@@ -17,14 +17,14 @@ namespace Welvidor.RevitAPI.Communication
         private UIApplication uiApp;
         
         private Queue<IExternalTask> taskQueue;
-        private ExternalEvent externalEventHandler;
+        private ExternalEvent externalEvent;
         
         public ExternalTaskManager(string managerName)
         {
             this.name = managerName;
             // ExternalEvent.Create must be called in a valid Revit API context, so the manager has
             // to be built there.
-            externalEventHandler = ExternalEvent.Create(this);
+            externalEvent = ExternalEvent.Create(this);
             taskQueue = new Queue<IExternalTask>();
         }
         
@@ -34,7 +34,7 @@ namespace Welvidor.RevitAPI.Communication
             // Several raises before the handler runs still lead to one Execute call that drains
             // the whole queue; the request result is not checked, so tasks can stay queued if the
             // raise is refused.
-            ExternalEventRequest result = externalEventHandler.Raise();
+            externalEvent.Raise();
         }
         
         #region IExternalEventHandler implementation

@@ -38,9 +38,9 @@ namespace Welvidor.RevitAPI.ExtStorage
 		/// Only simple values hash by content; arrays and maps all hash to 0 so equal containers
 		/// still share a hash.
 		/// </summary>
-		public virtual int GetHashCode(object entity)
+		public virtual int GetHashCode(object value)
 		{
-			return field.ContainerType == ContainerType.Simple && entity != null ? entity.GetHashCode() : 0;
+			return field.ContainerType == ContainerType.Simple && value != null ? value.GetHashCode() : 0;
 		}
 
 		private bool SimpleValuesEqual(object val1, object val2)
