@@ -242,11 +242,11 @@ namespace Welvidor.RevitAPI.Element
             }
             // An empty typeFilter list gives LogicalOrFilter no filters; the list must hold at
             // least one type.
-            LogicalOrFilter catFilter = new LogicalOrFilter(filters);
+            LogicalOrFilter classFilter = new LogicalOrFilter(filters);
 
             FilteredElementCollector fec = new FilteredElementCollector(document, viewId);
             fec.WhereElementIsNotElementType();
-            fec.WherePasses(catFilter);
+            fec.WherePasses(classFilter);
 
             return new List<Element>(fec.ToElements());
         }
@@ -1408,10 +1408,7 @@ namespace Welvidor.RevitAPI.Element
             for (int i = 0; i < result.Count; i++)
             {
                 MechanicalSystemType mstype = result[i] as MechanicalSystemType;
-
-                {
-                    mSystemType.Add(mstype);
-                }
+                mSystemType.Add(mstype);
             }
             return mSystemType;
         }
@@ -1510,10 +1507,10 @@ namespace Welvidor.RevitAPI.Element
         /// <returns>List of piping systems</returns>
         public static List<PipingSystem> PipingSystems(this Document document)
         {
-            ElementClassFilter msType = new ElementClassFilter(typeof(PipingSystem));
+            ElementClassFilter psType = new ElementClassFilter(typeof(PipingSystem));
 
             FilteredElementCollector fec = new FilteredElementCollector(document);
-            fec.WherePasses(msType);
+            fec.WherePasses(psType);
 
             IList<Element> result = fec.ToElements();
             List<PipingSystem> pSystem = new List<PipingSystem>();
@@ -1537,10 +1534,10 @@ namespace Welvidor.RevitAPI.Element
         /// <returns>List of piping systems</returns>
         public static List<PipingSystem> PipingSystems(this Document document, PipeSystemType systemClassification)
         {
-            ElementClassFilter msType = new ElementClassFilter(typeof(PipingSystem));
+            ElementClassFilter psType = new ElementClassFilter(typeof(PipingSystem));
 
             FilteredElementCollector fec = new FilteredElementCollector(document);
-            fec.WherePasses(msType);
+            fec.WherePasses(psType);
 
             IList<Element> result = fec.ToElements();
             List<PipingSystem> pSystem = new List<PipingSystem>();
@@ -1567,10 +1564,10 @@ namespace Welvidor.RevitAPI.Element
         /// <returns>List of piping systems</returns>
         public static List<PipingSystem> PipingSystems(this Document document, ElementId pipingSystemTypeId)
         {
-            ElementClassFilter msType = new ElementClassFilter(typeof(PipingSystem));
+            ElementClassFilter psType = new ElementClassFilter(typeof(PipingSystem));
 
             FilteredElementCollector fec = new FilteredElementCollector(document);
-            fec.WherePasses(msType);
+            fec.WherePasses(psType);
 
             IList<Element> result = fec.ToElements();
             List<PipingSystem> pSystem = new List<PipingSystem>();
@@ -1643,10 +1640,10 @@ namespace Welvidor.RevitAPI.Element
         /// <returns>List of piping systems</returns>
         public static List<PipingSystemType> PipingSystemTypes(this Document document, MEPSystemClassification systemClassification)
         {
-            ElementClassFilter msType = new ElementClassFilter(typeof(PipingSystemType));
+            ElementClassFilter psType = new ElementClassFilter(typeof(PipingSystemType));
 
             FilteredElementCollector fec = new FilteredElementCollector(document);
-            fec.WherePasses(msType);
+            fec.WherePasses(psType);
 
             IList<Element> result = fec.ToElements();
             List<PipingSystemType> pSystemType = new List<PipingSystemType>();
@@ -1671,10 +1668,10 @@ namespace Welvidor.RevitAPI.Element
         /// <returns>List of piping systems</returns>
         public static List<PipingSystemType> PipingSystemTypes(this Document document)
         {
-            ElementClassFilter msType = new ElementClassFilter(typeof(PipingSystemType));
+            ElementClassFilter psType = new ElementClassFilter(typeof(PipingSystemType));
 
             FilteredElementCollector fec = new FilteredElementCollector(document);
-            fec.WherePasses(msType);
+            fec.WherePasses(psType);
 
             IList<Element> result = fec.ToElements();
             List<PipingSystemType> pSystemType = new List<PipingSystemType>();
@@ -1682,10 +1679,7 @@ namespace Welvidor.RevitAPI.Element
             for (int i = 0; i < result.Count; i++)
             {
                 PipingSystemType pstype = result[i] as PipingSystemType;
-
-                {
-                    pSystemType.Add(pstype);
-                }
+                pSystemType.Add(pstype);
             }
             return pSystemType;
         }
@@ -1700,9 +1694,9 @@ namespace Welvidor.RevitAPI.Element
         /// <returns>List of view instances</returns>
         public static List<Autodesk.Revit.DB.View> ViewInstances(this Document document)
         {
-            ElementClassFilter catFilter = new ElementClassFilter(typeof(View));
+            ElementClassFilter classFilter = new ElementClassFilter(typeof(View));
             FilteredElementCollector fec = new FilteredElementCollector(document);
-            fec.WherePasses(catFilter);
+            fec.WherePasses(classFilter);
 
             IList<Element> result = fec.ToElements();
             List<Autodesk.Revit.DB.View> retval = new List<Autodesk.Revit.DB.View>();
